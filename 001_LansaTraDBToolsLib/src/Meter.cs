@@ -46,6 +46,19 @@ namespace LansaTra.DBToolsLib
         }
 
         /// <summary>
+        /// Create the meter with or without its percentage bar and Cancel button.
+        /// </summary>
+        /// <param name="showPercentage">Whether the progress bar shows.</param>
+        /// <param name="showCancel">Whether the Cancel button shows; without it the work cannot be cancelled.</param>
+        /// <param name="title">The window title.</param>
+        public Meter(bool showPercentage, bool showCancel, string title)
+            : this(title)
+        {
+            progressBar1.Visible = showPercentage;
+            btnCancel.Visible = showCancel;
+        }
+
+        /// <summary>
         /// Set the meter's title.
         /// </summary>
         /// <param name="title">The window title.</param>
