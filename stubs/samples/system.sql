@@ -1,0 +1,8 @@
+-- The tables that every sample Sage 300 database has; psql variable org holds the database's ID.
+CREATE TABLE "DATADICT" ("TABLENAME" char(8) PRIMARY KEY, "DESCRIPTION" char(60) NOT NULL, "FIELDS" smallint NOT NULL,
+  "RECSIZE" integer NOT NULL, "ROWSEEN" bigint NOT NULL, "FILLRATIO" float NOT NULL, "CHECKSUM" bit(32) NOT NULL);
+CREATE TABLE "CSAPP" ("APPID" char(2) PRIMARY KEY, "AUDTDATE" decimal(9,0) NOT NULL, "AUDTTIME" decimal(9,0) NOT NULL,
+  "AUDTUSER" char(8) NOT NULL, "AUDTORG" char(6) NOT NULL, "APPVERSION" char(3) NOT NULL, "DATALEVEL" smallint NOT NULL);
+INSERT INTO "DATADICT" VALUES ('CSAPP', 'Applications', 7, 30, 2, 0.5, B'00001010111111110000000011000011'),
+  ('DATADICT', 'Data dictionary, "tables"', 7, 100, 4, 0.125, B'00000000000000000000000000000001');
+INSERT INTO "CSAPP" VALUES ('CS', 20250102, 9000000, 'ADMIN', :'org', '72A', 100), ('GL', 20250102, 9000000, 'ADMIN', :'org', '72A', 100);
