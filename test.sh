@@ -8,6 +8,7 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb xauth >/dev/null
 fi
 
+bash stubs/start-sqlserver.sh
 dotnet build tests -c Release -nologo -v q
 
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
