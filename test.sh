@@ -9,12 +9,13 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command
 fi
 
 bash stubs/start-sqlserver.sh
+dotnet build 001_LansaTraDBToolsLib/example -c Release -nologo -v q
 dotnet build tests -c Release -nologo -v q
 
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 out=$(mktemp)
 set +e
-xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Release/net48/Tests.dll 2>&1 | tee "$out"
+xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Release/net48/Tests.dll -noshadow 2>&1 | tee "$out"
 status=${PIPESTATUS[0]}
 set -e
 

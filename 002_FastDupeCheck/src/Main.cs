@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Xml.Serialization;
 using LansaTra.AccpacAPI;
+using LansaTra.DBToolsLib;
 using LansaTra.Helpers;
 
 
