@@ -90,6 +90,10 @@ namespace Tests
             {
                 Assert.True(new Database().Load(conn, null, "SAMLOAD", folder, "inc", "SAMINC", 0));
                 Assert.Equal(new[] { "ADMIN|SAMINC", "ADMIN|SAMOLD", "JSMITH|SAMINC" }, Server.Rows(conn, "select [USERID], [COMPANYID] from [CSAUTH] order by [USERID], [COMPANYID]"));
+                // A shorter ID is read back padded with blanks, and still counts as the same.
+                Database.SetDatabaseID(conn, "INC");
+                Database.SetDatabaseID(conn, "INC");
+                Assert.Equal(new[] { "ADMIN|INC", "JSMITH|INC" }, Server.Rows(conn, "select [USERID], [COMPANYID] from [CSAUTH] order by [USERID], [COMPANYID]"));
 
                 Database.SetCompanyName(conn, "Renamed Inc.");
                 Assert.Equal(new[] { "Renamed Inc." }, Server.Rows(conn, "select [CONAME] from [CSCOM]"));

@@ -216,7 +216,8 @@ class Session
             var type = r.TypeInfo();
             values.Add((name, type, r.Value(type)));
         }
-        var parameters = values.Skip(2).Select(v => new NpgsqlParameter(v.name.TrimStart('@'), PgType(v.type)) { Value = v.value ?? DBNull.Value }).ToList();
+        // SQL Server compares strings without their trailing blanks, so a padded char value read back still matches its column.
+        var parameters = values.Skip(2).Select(v => new NpgsqlParameter(v.name.TrimStart('@'), PgType(v.type)) { Value = (v.value is string s ? s.TrimEnd(' ') : v.value) ?? DBNull.Value }).ToList();
         Execute((string)values[0].value, parameters, w);
     }
 
