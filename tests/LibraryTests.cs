@@ -94,6 +94,10 @@ namespace Tests
                 Database.SetDatabaseID(conn, "INC");
                 Database.SetDatabaseID(conn, "INC");
                 Assert.Equal(new[] { "ADMIN|INC", "JSMITH|INC" }, Server.Rows(conn, "select [USERID], [COMPANYID] from [CSAUTH] order by [USERID], [COMPANYID]"));
+                // A null ID is stored as an empty string in CSCOM, GL01 and CSAUTH alike.
+                Database.SetDatabaseID(conn, null);
+                Assert.Equal(new[] { "|" }, Server.Rows(conn, "select [ORGID], [COMPANYID] from [CSCOM], [GL01]"));
+                Assert.Equal(new[] { "ADMIN|", "JSMITH|" }, Server.Rows(conn, "select [USERID], [COMPANYID] from [CSAUTH] order by [USERID]"));
 
                 Database.SetCompanyName(conn, "Renamed Inc.");
                 Assert.Equal(new[] { "Renamed Inc." }, Server.Rows(conn, "select [CONAME] from [CSCOM]"));

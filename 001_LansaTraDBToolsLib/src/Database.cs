@@ -244,7 +244,7 @@ namespace LansaTra.DBToolsLib
 
             // update CSAUTH and delete any records for non-enclosing databases (if backup for custom has been used)
             if (Datadict.TableExists(conn, "CSAUTH") &&
-                !String.IsNullOrEmpty(oldCompanyID) && !databaseID.Equals(oldCompanyID))      // only required when oldCompanyID is a real value
+                !String.IsNullOrEmpty(oldCompanyID) && !(databaseID ?? String.Empty).Equals(oldCompanyID))      // only required when oldCompanyID is a real value
             {
                 // Old ID A and new ID B: CSAUTH rows for A are kept and renamed to B, and rows for
                 // every other company are deleted. This step is skipped when the ID is unchanged
