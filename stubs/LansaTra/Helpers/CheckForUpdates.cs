@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Globalization;
 using System.Net;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.IO;
 using System.Windows.Forms;
 
@@ -14,11 +15,12 @@ namespace LansaTra.Helpers
     public static class Helper
     {
         /// <summary>
-        /// The date the running program was built.
+        /// The date the program that asks was built.
         /// </summary>
         public static DateTime BuildDate
         {
-            get { return File.GetLastWriteTime(Assembly.GetEntryAssembly().Location).Date; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return File.GetLastWriteTime(Assembly.GetCallingAssembly().Location).Date; }
         }
     }
 
