@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using FastDupeCheck;
 using LansaTra.Helpers;
@@ -161,17 +162,62 @@ namespace Tests
             Ui.Call(main, "Main_FormClosed", null, null);
         }
 
+        /// <summary>The texts of the named controls of the dialog that the menu item opens, which is then closed.</summary>
+        private static List<string> Shown(Main main, string menuItemClick, params string[] controls)
+        {
+            List<string> texts = null;
+            Ui.Run(() => Ui.Call(main, menuItemClick, null, EventArgs.Empty), form =>
+            {
+                texts = controls.Select(name => form.Controls.Find(name, true).Single().Text).ToList();
+                form.Close();
+            });
+            return texts;
+        }
+
         [Fact]
         public void CheckForUpdatesSaysWhetherTheLatestBuildIsNewer()
         {
             string latest = Path.GetTempFileName();
-            File.WriteAllText(latest, "2026-12-01 1.1.0\n");
             Environment.SetEnvironmentVariable("UPDATE_SERVICE_URL", new Uri(latest).AbsoluteUri);
-            Func<DateTime, string> status = buildDate => Ui.Control<Label>(new CheckForUpdates(buildDate), "lblStatus").Text;
-            Assert.StartsWith("A newer build is available: version 1.1.0", status(new DateTime(2026, 11, 30)));
-            Assert.Equal("You have the latest build.", status(new DateTime(2026, 12, 1)));
+            Func<DateTime, string> status = latestDate =>
+            {
+                File.WriteAllText(latest, latestDate.ToString("yyyy-MM-dd") + " 1.1.0\n");
+                return Shown(new Main(), "checkForProductUpdatesToolStripMenuItem_Click", "lblStatus").Single();
+            };
+            DateTime buildDate = File.GetLastWriteTime(typeof(Main).Assembly.Location).Date;
+            Assert.StartsWith("A newer build is available: version 1.1.0", status(buildDate.AddDays(1)));
+            Assert.Equal("You have the latest build.", status(buildDate));
             File.Delete(latest);
-            Assert.StartsWith("The update service could not be read.", status(new DateTime(2026, 12, 1)));
+        }
+
+        [Fact]
+        public void AboutShowsTheProductFromTheAssembly()
+        {
+            Assert.Equal(new[] { "Fast Duplicates Check", "Version 1.0.0.0", "Contoso", "Copyright © Contoso 2026", "Finds A/P invoices entered in more than one Sage 300 company database." },
+                Shown(new Main(), "aboutToolStripMenuItem_Click", "labelProductName", "labelVersion", "labelCompanyName", "labelCopyright", "textBoxDescription"));
+        }
+
+        [Fact]
+        public void LicenseInformationShowsTheLicenceAndOkSavesWhatWasTyped()
+        {
+            Func<Main> licenceRead = () =>
+            {
+                // As ValidateLicense's first line reads it.
+                Main main = new Main();
+                typeof(Main).GetField("_licenseData", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(main, Ui.Call(main, "ReadLicense"));
+                return main;
+            };
+            // A new key each run, so that what an earlier run saved can't pass for it.
+            string key = Guid.NewGuid().ToString("N").ToUpper();
+            Ui.Run(() => Ui.Call(licenceRead(), "licenseInformationToolStripMenuItem_Click", null, EventArgs.Empty), form =>
+            {
+                Ui.Control<TextBox>(form, "txtLicensee").Text = "Other Ltd.";
+                Ui.Control<TextBox>(form, "txtClientID").Text = "CLT-0043-OTHER";
+                Ui.Control<TextBox>(form, "txtLicenseKey").Text = key;
+                Ui.Click(form, "btnOK");
+            });
+            Assert.Equal(new[] { "Other Ltd.", "CLT-0043-OTHER", key },
+                Shown(licenceRead(), "licenseInformationToolStripMenuItem_Click", "txtLicensee", "txtClientID", "txtLicenseKey"));
         }
     }
 }

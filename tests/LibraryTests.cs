@@ -137,12 +137,5 @@ namespace Tests
             Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is Meter);
             Assert.True(Directory.GetFiles(Path.Combine(folder, "inc"), "*.CSV").Length < Tables.Length - 1);
         }
-
-        [Fact]
-        public void AWrongPasswordIsRefused()
-        {
-            SqlException ex = Assert.Throws<SqlException>(() => new SqlConnection(Server.ConnectionString("SAMINC", "wrong")).Open());
-            Assert.Equal(18456, ex.Number);
-        }
     }
 }

@@ -12,10 +12,10 @@ namespace Tests
     /// </summary>
     static class Server
     {
-        public static string ConnectionString(string database, string password = "Sample300!")
+        public static string ConnectionString(string database)
         {
             string port = Environment.GetEnvironmentVariable("SQLSERVER_PORT") ?? "14330";
-            return String.Format("Data Source=127.0.0.1,{0};User ID=sa;Password={1};Initial Catalog={2}", port, password, database);
+            return String.Format("Data Source=127.0.0.1,{0};User ID=sa;Password=Sample300!;Initial Catalog={1}", port, database);
         }
 
         public static SqlConnection Connect(string database)
