@@ -168,7 +168,7 @@ namespace Tests
             List<string> texts = null;
             Ui.Run(() => Ui.Call(main, menuItemClick, null, EventArgs.Empty), form =>
             {
-                texts = controls.Select(name => form.Controls.Find(name, true).Single().Text).ToList();
+                texts = controls.Select(name => Ui.Control<Control>(form, name).Text).ToList();
                 form.Close();
             });
             return texts;
