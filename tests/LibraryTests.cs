@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -21,35 +22,46 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(Dataset.DataFormat.CSV)]
-        [InlineData(Dataset.DataFormat.REC)]
-        public void DumpThenLoadGivesBackTheRowsUnderTheNewID(Dataset.DataFormat format)
+        [InlineData(Dataset.DataFormat.CSV, "")]
+        [InlineData(Dataset.DataFormat.REC, "")]
+        [InlineData(Dataset.DataFormat.CSV, "de-DE")]
+        public void DumpThenLoadGivesBackTheRowsUnderTheNewID(Dataset.DataFormat format, string cultureName)
         {
-            string folder = NewFolder();
-            Dictionary<string, List<string>> before = new Dictionary<string, List<string>>();
-            using (SqlConnection conn = Server.Connect("SAMINC"))
+            // A culture whose decimal separator is a comma must not change the CSV layout.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo(cultureName);
+            try
             {
-                Assert.True(new Database().Dump(conn, null, "SAMINC", folder, "inc", format));
-                foreach (string table in Tables)
-                    before[table] = Server.Rows(conn, "select * from [" + table + "]");
+                string folder = NewFolder();
+                Dictionary<string, List<string>> before = new Dictionary<string, List<string>>();
+                using (SqlConnection conn = Server.Connect("SAMINC"))
+                {
+                    Assert.True(new Database().Dump(conn, null, "SAMINC", folder, "inc", format));
+                    foreach (string table in Tables)
+                        before[table] = Server.Rows(conn, "select * from [" + table + "]");
+                }
+
+                // An empty table leaves no data file.
+                string ext = "." + format;
+                Assert.Equal(Tables.Where(t => t != "APIBH").Select(t => t + ext), Directory.GetFiles(Path.Combine(folder, "inc"), "*" + ext).Select(Path.GetFileName).OrderBy(n => n));
+
+                using (SqlConnection conn = Server.Connect("SAMLOAD"))
+                {
+                    Assert.True(new Database().Load(conn, null, "SAMLOAD", folder, "inc", "NEWCO", 0));
+                    Assert.Equal(Tables, Datadict.GetTableNames(conn));
+
+                    Assert.Equal(before["APOBL"].Select(r => r.Replace("|SAMINC|", "|NEWCO|")), Server.Rows(conn, "select * from [APOBL]"));
+                    Assert.Equal(before["DATADICT"], Server.Rows(conn, "select * from [DATADICT]"));
+                    Assert.Equal(new[] { "NEWCO|20250102|9000000|ADMIN|NEWCO|Sample Company Inc.|Seattle|USD" }, Server.Rows(conn, "select * from [CSCOM]"));
+                    Assert.Equal(new[] { "NEWCO" }, Server.Rows(conn, "select [COMPANYID] from [GL01]"));
+                    // CSAUTH keeps the old company's rows under the new ID and drops every other company's.
+                    Assert.Equal(new[] { "ADMIN|NEWCO|NEWCO", "JSMITH|NEWCO|NEWCO" }, Server.Rows(conn, "select [USERID], [COMPANYID], [AUDTORG] from [CSAUTH] order by [USERID]"));
+                    Assert.Empty(Server.Rows(conn, "select * from [APIBH]"));
+                }
             }
-
-            // An empty table leaves no data file.
-            string ext = "." + format;
-            Assert.Equal(Tables.Where(t => t != "APIBH").Select(t => t + ext), Directory.GetFiles(Path.Combine(folder, "inc"), "*" + ext).Select(Path.GetFileName).OrderBy(n => n));
-
-            using (SqlConnection conn = Server.Connect("SAMLOAD"))
+            finally
             {
-                Assert.True(new Database().Load(conn, null, "SAMLOAD", folder, "inc", "NEWCO", 0));
-                Assert.Equal(Tables, Datadict.GetTableNames(conn));
-
-                Assert.Equal(before["APOBL"].Select(r => r.Replace("|SAMINC|", "|NEWCO|")), Server.Rows(conn, "select * from [APOBL]"));
-                Assert.Equal(before["DATADICT"], Server.Rows(conn, "select * from [DATADICT]"));
-                Assert.Equal(new[] { "NEWCO|20250102|9000000|ADMIN|NEWCO|Sample Company Inc.|Seattle|USD" }, Server.Rows(conn, "select * from [CSCOM]"));
-                Assert.Equal(new[] { "NEWCO" }, Server.Rows(conn, "select [COMPANYID] from [GL01]"));
-                // CSAUTH keeps the old company's rows under the new ID and drops every other company's.
-                Assert.Equal(new[] { "ADMIN|NEWCO|NEWCO", "JSMITH|NEWCO|NEWCO" }, Server.Rows(conn, "select [USERID], [COMPANYID], [AUDTORG] from [CSAUTH] order by [USERID]"));
-                Assert.Empty(Server.Rows(conn, "select * from [APIBH]"));
+                CultureInfo.CurrentCulture = culture;
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -110,14 +111,14 @@ namespace LansaTra.DBToolsLib
                 case DCT.FT_BCD:
                 case DCT.FT_DATE:
                 case DCT.FT_TIME:
-                    return Decimal.Parse(str);
+                    return Decimal.Parse(str, CultureInfo.InvariantCulture);
                 case DCT.FT_BOOL:
                 case DCT.FT_INT:
                     return Int16.Parse(str);
                 case DCT.FT_LONG:
                     return Int32.Parse(str);
                 case DCT.FT_REAL:
-                    return Double.Parse(str);
+                    return Double.Parse(str, CultureInfo.InvariantCulture);
                 case DCT.FT_LONGLONG:
                     return Int64.Parse(str);
                 default:

@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Data.SqlClient;
 using System.Data;
+using System.Globalization;
 using System.IO;
 
 namespace LansaTra.DBToolsLib
@@ -263,6 +264,8 @@ namespace LansaTra.DBToolsLib
                         this._writer.Write("0x" + Utility.BytesToHexString(this._record, 0, fld.length));
                         break;
 
+                    // Decimals and reals are written with a point whatever the culture, since a
+                    // comma would split the value into two columns.
                     case DCT.FT_BCD:
                         Decimal dec = this._sqlReader.GetDecimal(i);
                         // Zero is written as 0 whatever its scale, so a stored 0.00 does not come
@@ -270,14 +273,14 @@ namespace LansaTra.DBToolsLib
                         if (dec == Decimal.Zero)
                             this._writer.Write("0");
                         else
-                            this._writer.Write(dec);
+                            this._writer.Write(dec.ToString(CultureInfo.InvariantCulture));
                         break;
 
                     // DATE and TIME are held as decimals and written as plain numbers, not
                     // formatted dates.
                     case DCT.FT_DATE:
                     case DCT.FT_TIME:
-                        this._writer.Write(this._sqlReader.GetDecimal(i));
+                        this._writer.Write(this._sqlReader.GetDecimal(i).ToString(CultureInfo.InvariantCulture));
                         break;
 
                     // BOOL and INT are both read as 16-bit values and widened to int before
@@ -292,7 +295,7 @@ namespace LansaTra.DBToolsLib
                         break;
 
                     case DCT.FT_REAL:
-                        this._writer.Write(this._sqlReader.GetDouble(i));
+                        this._writer.Write(this._sqlReader.GetDouble(i).ToString(CultureInfo.InvariantCulture));
                         break;
 
                     case DCT.FT_LONGLONG:
