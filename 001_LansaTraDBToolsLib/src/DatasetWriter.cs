@@ -103,8 +103,17 @@ namespace LansaTra.DBToolsLib
                 this._bufferedstream = new BufferedStream(this._filestream, 20 * 1024);
             }
             // The output file is created before the query runs, and _open is set only after both
-            // succeed.
-            this.CreateReader(conn);
+            // succeed. If the query fails, Close releases and deletes the still empty file.
+            try
+            {
+                this.CreateReader(conn);
+            }
+            catch
+            {
+                this._open = true;
+                this.Close();
+                throw;
+            }
             this._open = true;
         }
 
