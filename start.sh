@@ -9,11 +9,11 @@ if ! command -v mono >/dev/null; then
 fi
 
 bash stubs/start-sqlserver.sh
-dotnet build 002_FastDupeCheck -c Release -nologo -v q
+dotnet build FastDupeCheck -c Release -nologo -v q
 
 export SAGE300_PROGRAMS=${SAGE300_PROGRAMS-$PWD/stubs/sage300/Programs}
 export SAGE300_SHARED_DATA=${SAGE300_SHARED_DATA-$PWD/stubs/sage300/SharedData}
 export UPDATE_SERVICE_URL=${UPDATE_SERVICE_URL-file://$PWD/stubs/updates/latest.txt}
 export MONO_IOMAP=all
-cd 002_FastDupeCheck/bin/Release/net48
+cd FastDupeCheck/bin/Release/net48
 exec mono FastDupeCheck.exe

@@ -9,7 +9,7 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command
 fi
 
 bash stubs/start-sqlserver.sh
-dotnet build 001_LansaTraDBToolsLib/example -c Release -nologo -v q
+dotnet build LansaTraDBToolsLib/example -c Release -nologo -v q
 dotnet build tests -c Release -nologo -v q
 
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
