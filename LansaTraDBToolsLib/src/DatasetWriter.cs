@@ -296,7 +296,7 @@ namespace LansaTra.DBToolsLib
                     // writing.
                     case DCT.FT_BOOL:
                     case DCT.FT_INT:
-                        this._writer.Write((int)this._sqlReader.GetInt16(i));
+                        this._writer.Write(this._sqlReader.GetInt16(i));
                         break;
 
                     case DCT.FT_LONG:
@@ -319,7 +319,7 @@ namespace LansaTra.DBToolsLib
         }
 
         /// <summary>
-        /// Write the SAG data record.
+        /// Write the REC data record.
         /// </summary>
         private void WriteRecRecord()
         {
@@ -370,9 +370,9 @@ namespace LansaTra.DBToolsLib
                             pos += temp1.Length;
                             // The marker is a NUL byte, a space byte (32) and a count byte. It
                             // stands for that many trailing blanks.
-                            this._record[pos++] = (byte)0;
-                            this._record[pos++] = (byte)32;
-                            this._record[pos++] = (byte)(savingsTrail);
+                            this._record[pos++] = 0;
+                            this._record[pos++] = 32;
+                            this._record[pos++] = (byte)savingsTrail;
                         }
 
                         break;

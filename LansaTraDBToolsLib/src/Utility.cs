@@ -144,7 +144,7 @@ namespace LansaTra.DBToolsLib
                 seg++;
             }
 
-            decimal d = (decimal)l;
+            decimal d = l;
             if (dec > 0)
                 d /= _scaleFactors[dec];
 
@@ -236,13 +236,13 @@ namespace LansaTra.DBToolsLib
         public static void decimalToBcd(decimal dval, byte[] buff, Int32 offset, Int32 len, Int32 dec)
         {
             // bcd array size is 10 bytes -- see _bcdZero
-            if (len > 10)
+            if (len > _bcdZero.Length)
                 throw new ArgumentException("bcd len cannot be greater than 10");
 
             // Zero is copied from _bcdZero, so it is always stored with the positive sign.
             if (dval == Decimal.Zero)
             {
-                Buffer.BlockCopy(_bcdZero, 10 - len, buff, offset, len);
+                Buffer.BlockCopy(_bcdZero, _bcdZero.Length - len, buff, offset, len);
                 return;
             }
 
@@ -290,12 +290,12 @@ namespace LansaTra.DBToolsLib
         public static void Int32ToBcd(Int32 val, byte[] buff, Int32 offset, Int32 len)
         {
             // Uses the same layout and zero handling as decimalToBcd, with no implied decimals.
-            if (len > 10)
+            if (len > _bcdZero.Length)
                 throw new ArgumentException("bcd len cannot be greater than 10");
 
             if (val == 0)
             {
-                Buffer.BlockCopy(_bcdZero, 10 - len, buff, offset, len);
+                Buffer.BlockCopy(_bcdZero, _bcdZero.Length - len, buff, offset, len);
                 return;
             }
 
