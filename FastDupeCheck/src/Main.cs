@@ -657,8 +657,7 @@ namespace FastDupeCheck
 
       try
       {
-        string title = "Processing";
-        _meter = new Meter(true, false, title);
+        _meter = new Meter(true, false, "Processing");
         _meter.setMessage(string.Empty);
         _meter.Show();
 
